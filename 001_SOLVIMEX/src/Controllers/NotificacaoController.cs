@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Entity.Validation;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Web.Http;
+using TechShop.Framework.Infra.Extensions;
+using SOLVIMEX.Manager;
+using SOLVIMEX.Models;
+using SOLVIMEX.Utils;
+
+namespace SOLVIMEX.Controllers
+{
+    [RoutePrefix("api/Notificacao")]
+    public class NotificacaoController : ApiController
+    {
+        private NotificacaoManager _notificacaoManager;
+        public NotificacaoManager NotificacaoManager
+        {
+            get
+            {
+                if (_notificacaoManager == null)
+                {
+                    _notificacaoManager = new NotificacaoManager();
+                }
+                return _notificacaoManager;
+            }
+        }
+
+        [Authorize]
+        [HttpGet]
+        [Route("ObterNotificacoes")]
+        public List<NotificacaoVM> GetNotificacoes()
+        {
+            try
+            {
+                return NotificacaoManager.ObterNotificacoes();
+            }
+            catch (DbEntityValidationException ex)
+            {
+                var ex1 = from x in ex.EntityValidationErrors
+                          from y in x.ValidationErrors
+                          select y.ErrorMessage;
+                var pipl = String.Join("; ", ex1);
+                throw new DbEntityValidationException(ex.Message + " Os erros de validação são: " + pipl, ex.EntityValidationErrors);
+            }
+            catch (Exception ex)
+            {
+                throw new Exception(string.Format("Erro: {0}", ex.FullMessage()));
+            }
+        }
+
+        [Authorize]
+        [HttpPost]
+        [Route("SalvarNotificacao")]
+        public HttpResponseMessage Post(NotificacaoVM notificacao)
+        {
+            try
+            {
+                NotificacaoManager.SalvarNotificacao(notificacao);
+
+                ServiceResponse svr = new ServiceResponse() { Success = true, Data = DateTime.Now, Message = "Os dados foram salvos com sucesso" };
+
+                return Request.CreateResponse(HttpStatusCode.OK, svr);
+
+            }
+            catch (DbEntityValidationException ex)
+            {
+                ServiceResponse svr = new ServiceResponse();
+                foreach (var eve in ex.EntityValidationErrors)
+                {
+                    foreach (var ve in eve.ValidationErrors)
+                    {
+                        svr.Success = false;
+                        svr.Data = DateTime.Now;
+                        svr.Message = "Propriedade/Campo: " + ve.PropertyName + " Erro: " + ve.ErrorMessage;
+                    }
+                }
+                return Request.CreateResponse(HttpStatusCode.BadRequest, svr);
+            }
+            catch (Exception ex)
+            {
+                var sr = new ServiceResponse()
+                {
+                    Success = false,
+                    Data = DateTime.Now,
+                    Message = "StackTrace: " + ex.FullMessage(),
+                };
+
+                return Request.CreateResponse(HttpStatusCode.BadRequest, sr);
+            }
+        }
+
+    }
+}

@@ -1,0 +1,28 @@
+namespace MeldeRen.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed partial class U20180202R001 : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new ResourceManager(typeof(U20180202R001));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "201802021144566_U20180202-R001"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}
