@@ -4,6 +4,7 @@
  */
 using Microsoft.Owin;
 using Microsoft.Owin.Cors;
+using Microsoft.Owin.Extensions;
 using Microsoft.Owin.Security.OAuth;
 using Owin;
 using System;
@@ -30,6 +31,8 @@ namespace SOLVIMEX
 		public void Configuration(IAppBuilder app)
 		{
 			ConfigureAuth(app);
+			// Under Mono the token endpoint needs this marker, or /Token answers 500 now and then.
+			app.UseStageMarker(PipelineStage.Authenticate);
 		}
 	}
 }

@@ -6,7 +6,7 @@ using System;
 using System.IO;
 using System.Linq;
 using SOLVIMEX.Models;
-using FenteDex.Framework.Infra.Extensions;
+using TechShop.Framework.Infra.Extensions;
 
 namespace SOLVIMEX
 {

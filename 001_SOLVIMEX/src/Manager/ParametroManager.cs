@@ -7,7 +7,7 @@
  * so a read followed by a save works on separate snapshots.
  */
 using System.Linq;
-using FenteDex.Framework.Security;
+using TechShop.Framework.Security;
 using SOLVIMEX.Models;
 using MeldeRen;
 using System.Data.Entity;

@@ -3,7 +3,7 @@
  * DatabaseContext, so nothing is kept between calls.
  */
 using System.Linq;
-using FenteDex.Framework.Security;
+using TechShop.Framework.Security;
 using MeldeRen;
 using MeldeRen.POCO;
 

@@ -15,9 +15,9 @@ namespace MeldeRen.Migrations
                 c => new
                     {
                         C001_ID = c.Int(nullable: false, identity: true),
-                        C001_Codigo = c.String(nullable: false, maxLength: 14, unicode: false),
+                        C001_Cnpj = c.String(nullable: false, maxLength: 14, unicode: false),
                         C001_Nome = c.String(maxLength: 100, unicode: false),
-                        C001_BL = c.Boolean(nullable: false),
+                        C001_Desativado = c.Boolean(nullable: false),
                     })
                 .PrimaryKey(t => t.C001_ID);
             
@@ -27,12 +27,12 @@ namespace MeldeRen.Migrations
                     {
                         L001_ID = c.Int(nullable: false, identity: true),
                         C001_ClienteID = c.Int(nullable: false),
-                        L001_DT_Log = c.DateTime(nullable: false, precision: 7, storeType: "datetime2"),
-                        L001_Texto = c.String(nullable: false, maxLength: 60, unicode: false),
-                        Compilacao_Atual = c.String(maxLength: 8000, unicode: false),
-                        Mudancas_Bancodados = c.Boolean(nullable: false),
-                        Observacao = c.String(maxLength: 8000, unicode: false),
-                        DataCriacao = c.DateTime(precision: 7, storeType: "datetime2"),
+                        L001_Data_Hora = c.DateTime(nullable: false, precision: 7, storeType: "datetime2"),
+                        L001_Mensagem = c.String(nullable: false, maxLength: 60, unicode: false),
+                        L001_Informacao = c.String(maxLength: 8000, unicode: false),
+                        L001_Erro = c.Boolean(nullable: false),
+                        L001_StackTrace = c.String(maxLength: 8000, unicode: false),
+                        L001_Data_Hora_Comunicacao = c.DateTime(precision: 7, storeType: "datetime2"),
                     })
                 .PrimaryKey(t => t.L001_ID)
                 .ForeignKey("dbo.C001_Clientes", t => t.C001_ClienteID)
@@ -44,7 +44,7 @@ namespace MeldeRen.Migrations
                     {
                         L002_ID = c.Int(nullable: false, identity: true),
                         U001_Usuario_ID = c.Int(nullable: false),
-                        L002_DTLog = c.DateTime(nullable: false, precision: 7, storeType: "datetime2"),
+                        L002_Data_Hora_Login = c.DateTime(nullable: false, precision: 7, storeType: "datetime2"),
                     })
                 .PrimaryKey(t => t.L002_ID)
                 .ForeignKey("dbo.U001_Usuarios", t => t.U001_Usuario_ID)
@@ -55,12 +55,12 @@ namespace MeldeRen.Migrations
                 c => new
                     {
                         U001_ID = c.Int(nullable: false, identity: true),
-                        U001_Login = c.String(nullable: false, maxLength: 100, unicode: false),
-                        U001_Nome = c.String(nullable: false, maxLength: 20, unicode: false),
+                        U001_Nome = c.String(nullable: false, maxLength: 100, unicode: false),
+                        U001_Usuario = c.String(nullable: false, maxLength: 20, unicode: false),
                         U001_Senha = c.String(nullable: false, maxLength: 100, unicode: false),
                         U001_Email = c.String(nullable: false, maxLength: 100, unicode: false),
-                        U001_DTAtualizacao = c.DateTime(nullable: false, precision: 7, storeType: "datetime2"),
-                        U001_BL = c.Boolean(nullable: false),
+                        U001_Data_Cadastro = c.DateTime(nullable: false, precision: 7, storeType: "datetime2"),
+                        U001_Desativado = c.Boolean(nullable: false),
                         U002_Perfil_ID = c.Int(nullable: false),
                     })
                 .PrimaryKey(t => t.U001_ID)
@@ -72,7 +72,7 @@ namespace MeldeRen.Migrations
                 c => new
                     {
                         U002_ID = c.Int(nullable: false),
-                        U002_Perfil = c.String(nullable: false, maxLength: 40, unicode: false),
+                        U002_Nome = c.String(nullable: false, maxLength: 40, unicode: false),
                     })
                 .PrimaryKey(t => t.U002_ID);
             
@@ -81,11 +81,11 @@ namespace MeldeRen.Migrations
                 c => new
                     {
                         L003_ID = c.Int(nullable: false, identity: true),
-                        L003_DTAtualizacao = c.DateTime(nullable: false, precision: 7, storeType: "datetime2"),
-                        L003_Descricao = c.String(maxLength: 8000, unicode: false),
-                        L003_SQLGerado = c.String(maxLength: 8000, unicode: false),
-                        L003_SQLAplicado = c.String(maxLength: 8000, unicode: false),
-                        L003_Erros = c.String(maxLength: 8000, unicode: false),
+                        L003_Data_Hora = c.DateTime(nullable: false, precision: 7, storeType: "datetime2"),
+                        L003_Versao_Anterior = c.String(maxLength: 8000, unicode: false),
+                        L003_Versao_Atualizada = c.String(maxLength: 8000, unicode: false),
+                        L003_Tabela_Atualizada = c.String(maxLength: 8000, unicode: false),
+                        L003_Mensagem = c.String(maxLength: 8000, unicode: false),
                     })
                 .PrimaryKey(t => t.L003_ID);
             
@@ -94,28 +94,28 @@ namespace MeldeRen.Migrations
                 c => new
                     {
                         S001_ID = c.Int(nullable: false, identity: true),
-                        S001_Nome = c.String(nullable: false, maxLength: 50, unicode: false),
-                        S001_Chave = c.String(nullable: false, maxLength: 50, unicode: false),
-                        S001_Grupo = c.String(nullable: false, maxLength: 20, unicode: false),
-                        S001_Login = c.String(nullable: false, maxLength: 60, unicode: false),
-                        Senha = c.Int(nullable: false),
-                        SenhaCriptografada = c.Boolean(nullable: false),
-                        EntendeValores = c.Boolean(nullable: false),
-                        S001_Valor = c.String(nullable: false, maxLength: 100, unicode: false),
-                        S001_Tipo_Dado = c.String(nullable: false, maxLength: 10, unicode: false),
-                        Data = c.DateTime(precision: 7, storeType: "datetime2"),
-                        CaminhoArquivoBackup = c.String(maxLength: 20, unicode: false),
-                        CaminhoArquivoBackupLog = c.String(maxLength: 20, unicode: false),
-                        CaminhoRelativoWEB = c.String(maxLength: 20, unicode: false),
-                        HoraBackup = c.Int(),
-                        BoolUsarCamData = c.Boolean(),
-                        BL_Ativado = c.Boolean(),
-                        ValorMinimo = c.String(maxLength: 50, unicode: false),
-                        ValorMaximo = c.String(maxLength: 50, unicode: false),
-                        ReiniciaApp = c.Boolean(nullable: false),
-                        DDLQueryClausula = c.String(maxLength: 100, unicode: false),
-                        ValorQueryClausula = c.Int(nullable: false),
-                        NumOrdem = c.Int(nullable: false),
+                        S001_Servidor_Banco = c.String(nullable: false, maxLength: 50, unicode: false),
+                        S001_Banco_Dados = c.String(nullable: false, maxLength: 50, unicode: false),
+                        S001_Usuario_Banco = c.String(nullable: false, maxLength: 20, unicode: false),
+                        S001_Senha_Banco = c.String(nullable: false, maxLength: 60, unicode: false),
+                        S001_Quantidade_Diretorio = c.Int(nullable: false),
+                        S001_Permite_Diferencial = c.Boolean(nullable: false),
+                        S001_Substituir_Banco = c.Boolean(nullable: false),
+                        S001_Caminho_Restauracao = c.String(nullable: false, maxLength: 100, unicode: false),
+                        S001_Intervalo_Restauracao = c.String(nullable: false, maxLength: 10, unicode: false),
+                        S001_Proxima_Execucao = c.DateTime(precision: 7, storeType: "datetime2"),
+                        S001_Host_Email = c.String(maxLength: 20, unicode: false),
+                        S001_Usuario_Email = c.String(maxLength: 20, unicode: false),
+                        S001_Senha_Email = c.String(maxLength: 20, unicode: false),
+                        S001_Porta_Email = c.Int(),
+                        S001_SSL_Email = c.Boolean(),
+                        S001_Autentic_Email = c.Boolean(),
+                        S001_Email_Destinatario1 = c.String(maxLength: 50, unicode: false),
+                        S001_Email_Destinatario2 = c.String(maxLength: 50, unicode: false),
+                        S001_Enviar_Email = c.Boolean(nullable: false),
+                        S001_Azure_Container = c.String(maxLength: 100, unicode: false),
+                        S001_Tipo_Nuvem = c.Int(nullable: false),
+                        S001_Quantidade_Threads = c.Int(nullable: false),
                     })
                 .PrimaryKey(t => t.S001_ID);
             
@@ -124,11 +124,11 @@ namespace MeldeRen.Migrations
                 c => new
                     {
                         S002_ID = c.Int(nullable: false, identity: true),
-                        Clientes = c.Int(nullable: false),
-                        Fornecedores = c.Int(nullable: false),
-                        Funcionarios = c.Int(nullable: false),
-                        Usuarios = c.Int(nullable: false),
-                        S002_Data = c.DateTime(nullable: false, precision: 7, storeType: "datetime2"),
+                        S002_Quantidade_Clientes = c.Int(nullable: false),
+                        S002_Quantidade_Erros = c.Int(nullable: false),
+                        S002_Quantidade_Alertas = c.Int(nullable: false),
+                        S002_Quantidade_Restauracao = c.Int(nullable: false),
+                        S002_Data_Hora = c.DateTime(nullable: false, precision: 7, storeType: "datetime2"),
                     })
                 .PrimaryKey(t => t.S002_ID);
             
@@ -137,10 +137,10 @@ namespace MeldeRen.Migrations
                 c => new
                     {
                         S003_ID = c.Int(nullable: false, identity: true),
-                        U001_Login = c.String(nullable: false, maxLength: 40, unicode: false),
-                        S003_Mensagem = c.String(nullable: false, maxLength: 8000, unicode: false),
+                        S003_Titulo = c.String(nullable: false, maxLength: 40, unicode: false),
+                        S003_Conteudo = c.String(nullable: false, maxLength: 8000, unicode: false),
                         S004_Tipo_Notificacao_ID = c.Int(nullable: false),
-                        S003_DT_Alteracao = c.DateTime(nullable: false, precision: 7, storeType: "datetime2"),
+                        S003_Data_Notificacao = c.DateTime(nullable: false, precision: 7, storeType: "datetime2"),
                     })
                 .PrimaryKey(t => t.S003_ID)
                 .ForeignKey("dbo.S004_Tipo_Notificacao", t => t.S004_Tipo_Notificacao_ID)
@@ -152,7 +152,7 @@ namespace MeldeRen.Migrations
                     {
                         S004_ID = c.Int(nullable: false),
                         S004_Tipo = c.String(nullable: false, maxLength: 20, unicode: false),
-                        S004_Descricao = c.String(nullable: false, maxLength: 60, unicode: false),
+                        S004_Icone = c.String(nullable: false, maxLength: 60, unicode: false),
                     })
                 .PrimaryKey(t => t.S004_ID);
             

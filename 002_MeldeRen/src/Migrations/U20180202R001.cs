@@ -13,10 +13,10 @@ namespace MeldeRen.Migrations
                     {
                         L004_ID = c.Int(nullable: false, identity: true),
                         C001_ClienteID = c.Int(nullable: false),
-                        L004_DataHora = c.DateTime(nullable: false, precision: 7, storeType: "datetime2"),
-                        L004_Nome = c.String(nullable: false, maxLength: 100, unicode: false),
-                        L004_Campos = c.String(maxLength: 8000, unicode: false),
-                        L004_Status = c.Int(nullable: false),
+                        L004_Data_Hora = c.DateTime(nullable: false, precision: 7, storeType: "datetime2"),
+                        L004_Informacao = c.String(nullable: false, maxLength: 100, unicode: false),
+                        L004_StackTrace = c.String(maxLength: 8000, unicode: false),
+                        L004_Tipo = c.Int(nullable: false),
                     })
                 .PrimaryKey(t => t.L004_ID)
                 .ForeignKey("dbo.C001_Clientes", t => t.C001_ClienteID)
