@@ -28,7 +28,7 @@ install)
 test)
 	database
 	dotnet build BackEnd.sln
-	dotnet test BackEnd.sln --no-build
+	MONO_IOMAP=all dotnet test BackEnd.sln --no-build
 	;;
 start)
 	database

@@ -100,6 +100,7 @@ namespace SOLVIMEX.Manager
                         S001_Autentic_Email = parametros.AutenticEmail,
                         S001_Email_Destinatario1 = parametros.EmailDestinatario1,
                         S001_Email_Destinatario2 = parametros.EmailDestinatario2,
+                        S001_Enviar_Email = parametros.EnviarEmail,
                         S001_Tipo_Nuvem = parametros.TipoNuvem
                     };
 
@@ -126,6 +127,7 @@ namespace SOLVIMEX.Manager
                     parametro.S001_Autentic_Email = parametros.AutenticEmail;
                     parametro.S001_Email_Destinatario1 = parametros.EmailDestinatario1;
                     parametro.S001_Email_Destinatario2 = parametros.EmailDestinatario2;
+                    parametro.S001_Enviar_Email = parametros.EnviarEmail;
                     parametro.S001_Tipo_Nuvem = parametros.TipoNuvem;
 
                     // The entity is already tracked from FirstOrDefault. Setting Modified marks
