@@ -20,7 +20,7 @@ namespace SqlServerStandIn
 	public sealed class SqlServerStandInServices : DbProviderServices
 	{
 		public const string InvariantName = "System.Data.SqlClient";
-		private const string ManifestToken = "2012";
+		internal const string ManifestToken = "2012";
 
 		public static readonly SqlServerStandInServices Instance = new SqlServerStandInServices();
 

@@ -11,7 +11,7 @@ namespace SqlServerStandIn
 {
 	public class StandInMigrationSqlGenerator : MySqlMigrationSqlGenerator
 	{
-		private static readonly DbProviderManifest SqlServer = SqlProviderServices.Instance.GetProviderManifest("2012");
+		private static readonly DbProviderManifest SqlServer = SqlProviderServices.Instance.GetProviderManifest(SqlServerStandInServices.ManifestToken);
 
 		protected override string Generate(ColumnModel op)
 		{

@@ -34,10 +34,9 @@ namespace MeldeRen.Extensions
 
             var destino = Nome(bulkCopy.DestinationTableName);
             var temporaria = "[#BulkMerge_" + table.TableName.Replace("]", "").Replace(".", "_") + "]";
-            var colunas = bulkCopy.ColumnMappings.Cast<SqlBulkCopyColumnMapping>()
-                .Select(m => Nome(m.DestinationColumn)).ToList();
-            var chaves = table.PrimaryKey.Select(c => Nome(bulkCopy.ColumnMappings.Cast<SqlBulkCopyColumnMapping>()
-                .First(m => m.SourceColumn == c.ColumnName).DestinationColumn)).ToList();
+            var mapeamentos = bulkCopy.ColumnMappings.Cast<SqlBulkCopyColumnMapping>().ToList();
+            var colunas = mapeamentos.Select(m => Nome(m.DestinationColumn)).ToList();
+            var chaves = table.PrimaryKey.Select(c => Nome(mapeamentos.First(m => m.SourceColumn == c.ColumnName).DestinationColumn)).ToList();
             var demais = colunas.Except(chaves).ToList();
             var juncao = string.Join(" AND ", chaves.Select(c => "d." + c + " = s." + c));
             var lista = string.Join(", ", colunas);
@@ -48,7 +47,7 @@ namespace MeldeRen.Extensions
             {
                 using (var copia = new SqlBulkCopy(connection) { DestinationTableName = temporaria, BatchSize = bulkCopy.BatchSize })
                 {
-                    foreach (SqlBulkCopyColumnMapping mapping in bulkCopy.ColumnMappings)
+                    foreach (var mapping in mapeamentos)
                         copia.ColumnMappings.Add(mapping.SourceColumn, mapping.DestinationColumn);
                     copia.WriteToServer(table);
                 }
