@@ -2,6 +2,7 @@
 
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data.Entity.Migrations;
 using System.Linq;
 using TechShop.Framework.Infra.Extensions;
@@ -108,7 +109,8 @@ namespace MeldeRen
         }
 
         /// <summary>
-        ///     Insere informações do Usuario Administrador no banco de dados
+        ///     Insere informações do Usuario Administrador no banco de dados, com a senha da
+        ///     configuração SenhaAdministrador (appSettings) ou, sem ela, a senha padrão.
         /// </summary>
         /// <param name="context"></param>
         public static void InsertU001Data(DatabaseContext context)
@@ -119,7 +121,7 @@ namespace MeldeRen
                 {
                     U001_Nome = "Administrador",
                     U001_Usuario = "Administrador",
-                    U001_Senha = Cripto.DoEncryption("<ADMIN_PASSWORD>"),
+                    U001_Senha = Cripto.DoEncryption(ConfigurationManager.AppSettings["SenhaAdministrador"] ?? "<ADMIN_PASSWORD>"),
                     U001_Email = "admin@company.example",
                     U001_Data_Cadastro = DateTime.Now,
                     U001_Desativado = false,

@@ -7,6 +7,7 @@ using System.Net.Http;
 using System.Security.Claims;
 using System.Text;
 using System.Web;
+using System.Web.Http;
 using MeldeRen;
 using MeldeRen.POCO;
 using SOLVIMEX;
@@ -98,6 +99,11 @@ namespace BackEnd.Tests
 			var ana2 = Banco.Api(new UsuarioController()).GetUsuarioPorId(id);
 			Assert.Equal("ana@novo.com", ana2.Email);
 			Assert.Equal("Gerente", ana2.Perfil);
+
+			ana2.Senha = null;
+			Assert.Equal(HttpStatusCode.OK, Banco.Api(new UsuarioController()).Post(ana2).StatusCode);
+			using (var db = new DatabaseContext())
+				Assert.Equal(Cripto.DoEncryption("senha-ana"), db.U001_Usuarios.Single(u => u.U001_ID == id).U001_Senha);
 		}
 
 		[Fact]
@@ -147,11 +153,17 @@ namespace BackEnd.Tests
 		public void Job8_BackupStatusIsTheLogsErrorFlag()
 		{
 			Banco.Cliente("11111111000111", "ERRO", erro: true);
-			Banco.Cliente("22222222000122", "OK");
+			var cliente = Banco.Cliente("22222222000122", "ERRO", erro: true);
+			using (var db = new DatabaseContext())
+			{
+				db.L001_Log_Restauracao.Add(new L001_Log_Restauracao { C001_Cliente_ID = cliente.C001_ID, L001_Data_Hora = new DateTime(2026, 12, 2), L001_Mensagem = "OK" });
+				db.SaveChanges();
+			}
 			var controller = Banco.Api(new ClienteController());
 
 			Assert.True(controller.GetStatusBackup("11111111000111"));
 			Assert.False(controller.GetStatusBackup("22222222000122"));
+			Assert.False(controller.GetStatusBackup("99999999000199"));
 		}
 
 		[Fact]
@@ -326,6 +338,16 @@ namespace BackEnd.Tests
 
 			Assert.Equal("primeira", File.ReadAllText(Path.Combine(chuncks, "parte.001")));
 			Assert.Equal("segunda", File.ReadAllText(Path.Combine(chuncks, "parte.002")));
+
+			var config = new HttpConfiguration();
+			WebApiConfig.Register(config);
+			using (var cliente = new HttpClient(new HttpServer(config)))
+			{
+				var resposta = cliente.PostAsync("http://localhost/api/Restauracao/TransferenciaChuncks", new StringContent(
+					"{\"ClientId\":\"01222333000144\",\"Name\":\"parte.003\",\"Data\":\"dGVyY2VpcmE=\"}", Encoding.UTF8, "application/json")).Result;
+				Assert.Equal("true", resposta.Content.ReadAsStringAsync().Result);
+			}
+			Assert.Equal("terceira", File.ReadAllText(Path.Combine(chuncks, "parte.003")));
 			Directory.Delete(pasta, true);
 		}
 

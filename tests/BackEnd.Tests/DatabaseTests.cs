@@ -6,6 +6,8 @@ using MeldeRen;
 using Microsoft.Owin;
 using Microsoft.Owin.Security.OAuth;
 using Microsoft.Owin.Security.OAuth.Messages;
+using SOLVIMEX.Manager;
+using SOLVIMEX.Models;
 using SOLVIMEX.Providers;
 using TechShop.Framework.Security;
 using Xunit;
@@ -56,7 +58,8 @@ namespace BackEnd.Tests
 		[Fact]
 		public async Task Job1_TokenGrantChecksTheCredentialsAndAddsTheProfile()
 		{
-			Banco.Preparar();
+			Banco.Limpar();
+			new UsuarioManager().SalvarUsuario(new UsuarioVM { Nome = "Ana", Usuario = "ana", Senha = "s", Email = "ana@exemplo.com", Perfil = "Suporte" });
 			var provider = new ApplicationOAuthProvider();
 			var owin = new OwinContext();
 			var options = new OAuthAuthorizationServerOptions();
@@ -69,11 +72,16 @@ namespace BackEnd.Tests
 			await provider.GrantResourceOwnerCredentials(aceito);
 			Assert.True(aceito.IsValidated);
 			Assert.Equal("Administrador", aceito.Ticket.Identity.Name);
+			var outro = new OAuthGrantResourceOwnerCredentialsContext(new OwinContext(), options, "app", "ana", "s", new List<string>());
+			await provider.GrantResourceOwnerCredentials(outro);
 
 			var pedido = new TokenEndpointRequest(new ReadableStringCollection(new Dictionary<string, string[]> { { "grant_type", new[] { "password" } } }));
 			var resposta = new OAuthTokenEndpointContext(owin, options, aceito.Ticket, pedido);
 			await provider.TokenEndpoint(resposta);
 			Assert.Equal(1, resposta.AdditionalResponseParameters["profile"]);
+			var respostaOutro = new OAuthTokenEndpointContext(outro.OwinContext, options, outro.Ticket, pedido);
+			await provider.TokenEndpoint(respostaOutro);
+			Assert.Equal(4, respostaOutro.AdditionalResponseParameters["profile"]);
 		}
 	}
 }

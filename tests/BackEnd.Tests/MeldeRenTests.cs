@@ -19,6 +19,8 @@ namespace BackEnd.Tests
 		[DataContract]
 		private class Linha
 		{
+			public string Observacao { get; set; }
+
 			[Key, DatabaseGenerated(DatabaseGeneratedOption.None), DataMember, Column("Codigo")]
 			public int Id { get; set; }
 
@@ -99,7 +101,7 @@ namespace BackEnd.Tests
 		public void Job18_CopyToDataTableBuildsColumnsKeyAndRows()
 		{
 			var copia = new SqlBulkCopy("Server=127.0.0.1");
-			var linhas = new List<Linha> { new Linha { Id = 1, Quantidade = 5 }, new Linha { Id = 2 } };
+			var linhas = new List<Linha> { new Linha { Observacao = "x", Id = 1, Quantidade = 5 }, new Linha { Id = 2 } };
 
 			var tabela = SqlBulk.CopyToDataTable("Linhas", linhas, ref copia);
 
@@ -108,6 +110,7 @@ namespace BackEnd.Tests
 			Assert.Equal(typeof(int), tabela.Columns["Quantidade"].DataType);
 			Assert.Equal("Codigo", Assert.Single(tabela.PrimaryKey).ColumnName);
 			Assert.Equal(2, copia.ColumnMappings.Count);
+			Assert.Equal(1, tabela.Rows[0]["Codigo"]);
 			Assert.Equal(5, tabela.Rows[0]["Quantidade"]);
 			Assert.Equal(DBNull.Value, tabela.Rows[1]["Quantidade"]);
 		}

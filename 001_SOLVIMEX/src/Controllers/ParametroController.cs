@@ -74,7 +74,7 @@ namespace SOLVIMEX.Controllers
                     {
                         svr.Success = false;
                         svr.Data = DateTime.Now;
-                        svr.Message = "Propriedade/Campo: " + ve.PropertyName + " Erro: " + ve.ErrorMessage;
+                        svr.Message += (svr.Message == null ? "" : "; ") + "Propriedade/Campo: " + ve.PropertyName + " Erro: " + ve.ErrorMessage;
                     }
                 }
                 return Request.CreateResponse(HttpStatusCode.BadRequest, svr);

@@ -115,7 +115,7 @@ namespace SOLVIMEX.Controllers
                     {
                         srObj.Success = false;
                         srObj.Data = DateTime.Now;
-                        srObj.Message = string.Format("Propriedade/Campo: {0} Erro: {1}", validationError.PropertyName, validationError.ErrorMessage);
+                        srObj.Message += (srObj.Message == null ? "" : "; ") + string.Format("Propriedade/Campo: {0} Erro: {1}", validationError.PropertyName, validationError.ErrorMessage);
                     }
                 }
 
@@ -162,7 +162,7 @@ namespace SOLVIMEX.Controllers
                     {
                         srObj.Success = false;
                         srObj.Data = DateTime.Now;
-                        srObj.Message = string.Format("Propriedade/Campo: {0} Erro: {1}", validationError.PropertyName, validationError.ErrorMessage);
+                        srObj.Message += (srObj.Message == null ? "" : "; ") + string.Format("Propriedade/Campo: {0} Erro: {1}", validationError.PropertyName, validationError.ErrorMessage);
                     }
                 }
 

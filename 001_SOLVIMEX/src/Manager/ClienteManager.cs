@@ -35,15 +35,14 @@ namespace SOLVIMEX.Manager
 		{
 			using (var db = new DatabaseContext())
 			{
-				// The inner join means a client with no log rows never matches. The ordering key
-				// is the CNPJ that was already filtered on, so the database decides which log row
-				// comes first.
+				// The inner join means a client with no log rows never matches, and then the status
+				// is false. Otherwise the newest log row gives it.
 				return db.C001_Clientes.Join(db.L001_Log_Restauracao, c001 => c001.C001_ID, l001 => l001.C001_Cliente_ID, (c001, l001) => new
 				{
 					c001,
 					l001
-				}).Where(item => item.c001.C001_Cnpj == cnpj).OrderBy(item => item.c001.C001_Cnpj)
-				  .Select(item => item.l001).FirstOrDefault().L001_Erro;
+				}).Where(item => item.c001.C001_Cnpj == cnpj).OrderByDescending(item => item.l001.L001_Data_Hora)
+				  .Select(item => item.l001).FirstOrDefault()?.L001_Erro ?? false;
 			}
 		}
 	}

@@ -103,6 +103,7 @@ namespace SOLVIMEX.Manager
                         U001_Senha = Cripto.DoEncryption(usuario.Senha),
                         U001_Email = usuario.Email,
                         U001_Data_Cadastro = DateTime.Now,
+                        U001_Desativado = usuario.Desativado,
                         U002_Perfil_ID = perfilUsuario.U002_ID
                     };
                     db.U001_Usuarios.Add(novoUsuario);
@@ -111,8 +112,10 @@ namespace SOLVIMEX.Manager
                 {
                     usuarioEncontrado.U001_Nome = usuario.Nome;
                     usuarioEncontrado.U001_Usuario = usuario.Usuario;
-                    usuarioEncontrado.U001_Senha = Cripto.DoEncryption(usuario.Senha);
+                    if (!string.IsNullOrEmpty(usuario.Senha))
+                        usuarioEncontrado.U001_Senha = Cripto.DoEncryption(usuario.Senha);
                     usuarioEncontrado.U001_Email = usuario.Email;
+                    usuarioEncontrado.U001_Desativado = usuario.Desativado;
                     usuarioEncontrado.U002_Perfil_ID = perfilUsuario.U002_ID;
 
                     db.Entry(usuarioEncontrado).State = System.Data.Entity.EntityState.Modified;

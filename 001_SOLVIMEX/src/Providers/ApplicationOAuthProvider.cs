@@ -1,7 +1,7 @@
 /*
  * Handles the password grant. Every client passes validation, SegurancaManager checks the user's
  * credentials, and the issued token carries only the user-name claim. The user's profile id is
- * fetched during the grant and added to the token response.
+ * fetched during the grant, kept in that request's OWIN context and added to the token response.
  */
 using Microsoft.Owin.Security;
 using Microsoft.Owin.Security.OAuth;
@@ -14,9 +14,10 @@ namespace SOLVIMEX.Providers
 	public class ApplicationOAuthProvider : OAuthAuthorizationServerProvider
 	{
 		/// <summary>
-		/// Set in GrantResourceOwnerCredentials and read in TokenEndpoint. It starts at 0.
+		/// The OWIN context key set in GrantResourceOwnerCredentials and read in TokenEndpoint, where
+		/// it is 0 when unset.
 		/// </summary>
-		private int profileIdent;
+		private const string profileIdent = "profileIdent";
 
 		private SegurancaManager _segurancaManager;
 		/// <summary>
@@ -48,7 +49,7 @@ namespace SOLVIMEX.Providers
 			// issued.
 			if (SegurancaManager.VerificarAcesso(c.UserName, c.Password))
 			{
-				profileIdent = SegurancaManager.PerfilUsuarioId(c.UserName);
+				c.OwinContext.Set(profileIdent, SegurancaManager.PerfilUsuarioId(c.UserName));
 
 				var identUser = new Claim(ClaimTypes.Name, c.UserName);
 
@@ -62,7 +63,7 @@ namespace SOLVIMEX.Providers
 
 		public override Task TokenEndpoint(OAuthTokenEndpointContext context)
 		{
-			context.AdditionalResponseParameters.Add("profile", profileIdent);
+			context.AdditionalResponseParameters.Add("profile", context.OwinContext.Get<int>(profileIdent));
 
 			return base.TokenEndpoint(context);
 		}

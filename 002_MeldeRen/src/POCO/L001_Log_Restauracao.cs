@@ -59,7 +59,7 @@ namespace MeldeRen.POCO
         [Column("L001_MD5_Ultima_Compressao")]
         public string L001_MD5_Ultima_Compressao { get; set; }
 
-        [ForeignKey("C001_ClienteID")]
+        [ForeignKey("C001_Cliente_ID")]
         public virtual C001_Clientes C001_Clientes { get; set; }
     }
 }

@@ -17,11 +17,14 @@ namespace MeldeRen.Utils
     {
         public static ImportBase<T> DeserializerJsonFile<T>(string localFile) where T : class
         {
-            var reader = File.OpenText(localFile); //Abertura do Arquivo JSON
-            System.Console.WriteLine("\\n\\n-------------------------------------");
-            System.Console.WriteLine("File: " + localFile + "\\n\\n");
+            string content;
+            using (var reader = File.OpenText(localFile)) //Abertura do Arquivo JSON
+            {
+                System.Console.WriteLine("\\n\\n-------------------------------------");
+                System.Console.WriteLine("File: " + localFile + "\\n\\n");
 
-            var content = reader.ReadToEnd().Replace("\\'", "'"); //Leitura do Arquivo JSON
+                content = reader.ReadToEnd().Replace("\\'", "'"); //Leitura do Arquivo JSON
+            }
             var ser = new DataContractJsonSerializer(typeof(ImportBase<T>)); //Deserealizador do Objeto
 
             return (ImportBase<T>) ser.ReadObject(new MemoryStream(Encoding.UTF8.GetBytes(content)));

@@ -64,7 +64,7 @@ namespace MeldeRen.Utils
                     var value = values[i].GetValue(item, null) ?? DBNull.Value;
 
                     if (values[i].IsDbColumn())
-                        row[i] = value;
+                        row[values[i].ColumnName()] = value;
                 }
 
                 myTable.Rows.Add(row);
@@ -76,30 +76,32 @@ namespace MeldeRen.Utils
         public static void sqlBulkCopy<T>(System.Collections.Generic.IEnumerable<T> entities, string szConnectionString, bool bIsUpdate)
         {
             var t = typeof(T); //Extructure T object
-            var conn = new SqlConnection(szConnectionString);
-            conn.Open();
-
-            //Table Name
-            var table = (TableAttribute) t.GetCustomAttributes(typeof(TableAttribute), false).Single();
-
-            //Objeto de Cópia
-            var blk = new SqlBulkCopy(conn)
+            using (var conn = new SqlConnection(szConnectionString))
             {
-                DestinationTableName = table.Name
-            };
+                conn.Open();
+
+                //Table Name
+                var table = (TableAttribute) t.GetCustomAttributes(typeof(TableAttribute), false).Single();
+
+                //Objeto de Cópia
+                var blk = new SqlBulkCopy(conn)
+                {
+                    DestinationTableName = table.Name
+                };
 
 
-            var MyTable = CopyToDataTable(table.Name, entities, ref blk); //DataTable para Gravação
+                var MyTable = CopyToDataTable(table.Name, entities, ref blk); //DataTable para Gravação
 
-            blk.BatchSize = 2000; //Atualização a cada...
-            blk.NotifyAfter = 50000; // 50.000 registros
+                blk.BatchSize = 2000; //Atualização a cada...
+                blk.NotifyAfter = 50000; // 50.000 registros
 
-            if (bIsUpdate)
-                blk.BulkMerge(MyTable);
-            else
-                blk.BulkInsert(MyTable);
+                if (bIsUpdate)
+                    blk.BulkMerge(MyTable);
+                else
+                    blk.BulkInsert(MyTable);
 
-            conn.Close();
+                conn.Close();
+            }
         }
     }
 }
