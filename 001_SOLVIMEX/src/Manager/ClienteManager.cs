@@ -42,7 +42,7 @@ namespace SOLVIMEX.Manager
 					c001,
 					l001
 				}).Where(item => item.c001.C001_Cnpj == cnpj).OrderByDescending(item => item.l001.L001_Data_Hora)
-				  .Select(item => item.l001).FirstOrDefault()?.L001_Erro ?? false;
+				  .Select(item => item.l001.L001_Erro).FirstOrDefault();
 			}
 		}
 	}
