@@ -4,7 +4,7 @@ set -euo pipefail
 cd "$(dirname "$0")"
 ROOT=$PWD
 RUN=$ROOT/.run
-WEB=$ROOT/001_SOLVIMEX/src
+WEB=$ROOT/SOLVIMEX
 URL=https://127.0.0.1:8443/
 
 database() {
@@ -32,7 +32,7 @@ test)
 	;;
 start)
 	database
-	dotnet build 001_SOLVIMEX/src/SOLVIMEX.csproj
+	dotnet build SOLVIMEX/SOLVIMEX.csproj
 	mkdir -p "$RUN/tmp"
 	[ -f "$RUN/cert.pem" ] || openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj /CN=127.0.0.1 \
 		-keyout "$RUN/key.pem" -out "$RUN/cert.pem" 2>/dev/null
