@@ -39,11 +39,11 @@ namespace SOLVIMEX.Controllers
             }
             catch (DbEntityValidationException ex)
             {
-                var ex1 = from x in ex.EntityValidationErrors
-                          from y in x.ValidationErrors
-                          select y.ErrorMessage;
-                var pipl = String.Join("; ", ex1);
-                throw new DbEntityValidationException(ex.Message + " Os erros de validação são: " + pipl, ex.EntityValidationErrors);
+                var errorMessages = from x in ex.EntityValidationErrors
+                                    from y in x.ValidationErrors
+                                    select y.ErrorMessage;
+                var fullErrorMessage = String.Join("; ", errorMessages);
+                throw new DbEntityValidationException(ex.Message + " Os erros de validação são: " + fullErrorMessage, ex.EntityValidationErrors);
             }
             catch (Exception ex)
             {
