@@ -27,7 +27,7 @@ namespace SOLVIMEX.Manager
 						UF = c001.C001_UF,
 						Desativado = c001.C001_Desativado,
 						Versao = c001.C001_Versao,
-					}).ToList() ?? new List<ClienteVM>();
+					}).ToList();
 			}
 		}
 

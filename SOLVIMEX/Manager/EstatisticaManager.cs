@@ -57,7 +57,7 @@ namespace SOLVIMEX.Manager
 				}
 
 				// With no snapshot rows, the result is an empty list rather than null.
-				return estatisticas ?? new List<EstatisticasVM>();
+				return estatisticas;
 			}
 		}
 	}

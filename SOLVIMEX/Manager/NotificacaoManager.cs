@@ -52,7 +52,7 @@ namespace SOLVIMEX.Manager
                     });
                 }
 
-                return notificacoes ?? new List<NotificacaoVM>();
+                return notificacoes;
             }
         }
 

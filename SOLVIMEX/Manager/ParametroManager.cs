@@ -27,9 +27,8 @@ namespace SOLVIMEX.Manager
         {
             using (var db = new DatabaseContext())
             {
-                // Only the first row is used. The Select is an identity projection and returns the
-                // whole entity.
-                var parametros = db.S001_Parametros.Select(s001 => s001).FirstOrDefault();
+                // Only the first row is used.
+                var parametros = db.S001_Parametros.FirstOrDefault();
 
                 if (parametros != null)
                 {

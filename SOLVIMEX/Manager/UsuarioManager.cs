@@ -74,7 +74,7 @@ namespace SOLVIMEX.Manager
                                     Perfil = u002.U002_Nome
                                 }).ToList();
 
-                return usuarios ?? new List<UsuarioVM>();
+                return usuarios;
             }
         }
 
