@@ -30,7 +30,7 @@ namespace SOLVIMEX.Controllers
         [Authorize]
         [HttpGet]
         [Route("ObterClientes")]
-        public List<ClienteVM> GetRestauracoes()
+        public List<ClienteVM> GetClientes()
         {
             try
             {

@@ -29,7 +29,7 @@ namespace SOLVIMEX.Controllers
         [Authorize]
         [HttpGet]
         [Route("ObterEstatisticas")]
-        public List<EstatisticasVM> GetEstatiscas()
+        public List<EstatisticasVM> GetEstatisticas()
         {
             try
             {

@@ -31,7 +31,7 @@ namespace SOLVIMEX.Controllers
         [Authorize]
         [HttpGet]
         [Route("ObterBackupUpload")]
-        public List<BackupUploadVM> GetRestauracoes()
+        public List<BackupUploadVM> GetBackupUpload()
         {
             try
             {

@@ -144,7 +144,7 @@ namespace BackEnd.Tests
 			Banco.Cliente("33333333000133", "OK", desativado: true);
 			Banco.Cliente("44444444000144", "OK", autorizado: false);
 
-			var clientes = Banco.Api(new ClienteController()).GetRestauracoes();
+			var clientes = Banco.Api(new ClienteController()).GetClientes();
 
 			Assert.Equal(new[] { "11111111000111", "22222222000122" }, clientes.Select(c => c.Cnpj));
 		}
@@ -179,7 +179,7 @@ namespace BackEnd.Tests
 				db.SaveChanges();
 			}
 
-			var estatisticas = Banco.Api(new EstatisticaController()).GetEstatiscas();
+			var estatisticas = Banco.Api(new EstatisticaController()).GetEstatisticas();
 
 			Assert.Equal(new[] { 4, 3 }, estatisticas.Select(e => e.QuantidadeClientes));
 			Assert.All(estatisticas, e => Assert.Equal(1, e.QuantidadeDownloading));
@@ -392,14 +392,14 @@ namespace BackEnd.Tests
 			}
 			var controller = Banco.Api(new SolicitacaoController());
 
-			var pedido = Assert.Single(controller.GetRestauracoes());
+			var pedido = Assert.Single(controller.GetBackupUpload());
 			Assert.Equal("01.222.333/0001-44", pedido.ClienteCNPJ);
 			Assert.Equal("Diferencial", pedido.Tipo);
 			Assert.Equal("17/12/2026 12:00", pedido.DataHora);
 
 			Assert.Equal(HttpStatusCode.OK, controller.Delete(pedido.Id).StatusCode);
 
-			Assert.Empty(controller.GetRestauracoes());
+			Assert.Empty(controller.GetBackupUpload());
 			Assert.Equal(0, restauracao.GetSolicitacaoBackup("01222333000144"));
 		}
 	}
