@@ -42,7 +42,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job2_LoggedUserComesFromTheOwinContext()
+		public void LoggedUserComesFromTheOwinContext()
 		{
 			HttpContext.Current = new HttpContext(new HttpRequest("", "https://127.0.0.1/", ""), new HttpResponse(TextWriter.Null));
 			HttpContext.Current.Items["owin.Environment"] = new Dictionary<string, object>
@@ -60,7 +60,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job3_LoggedUserData()
+		public void LoggedUserData()
 		{
 			var dados = Banco.Api(new SegurancaController()).GetUsuarioLogado("Administrador");
 
@@ -70,7 +70,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job4_ListsUsersByNameAndFindsOne()
+		public void ListsUsersByNameAndFindsOne()
 		{
 			Salvar("zeca", "zeca@exemplo.com");
 			var controller = Banco.Api(new UsuarioController());
@@ -83,7 +83,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job5_SavesNewAndExistingUsersWithTheirPasswordEncrypted()
+		public void SavesNewAndExistingUsersWithTheirPasswordEncrypted()
 		{
 			Assert.Equal(HttpStatusCode.OK, Salvar("ana", "ana@exemplo.com").StatusCode);
 			int id;
@@ -107,7 +107,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job5_RefusesALoginOrAnEmailAlreadyUsed()
+		public void RefusesALoginOrAnEmailAlreadyUsed()
 		{
 			Salvar("ana", "ana@exemplo.com");
 
@@ -121,7 +121,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job6_DeletesAUserButNotAnAdministrador()
+		public void DeletesAUserButNotAnAdministrador()
 		{
 			Salvar("ana", "ana@exemplo.com");
 			var controller = Banco.Api(new UsuarioController());
@@ -137,7 +137,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job7_ListsAuthorisedActiveClientsByCnpj()
+		public void ListsAuthorisedActiveClientsByCnpj()
 		{
 			Banco.Cliente("22222222000122", "OK");
 			Banco.Cliente("11111111000111", "OK");
@@ -150,7 +150,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job8_BackupStatusIsTheLogsErrorFlag()
+		public void BackupStatusIsTheLogsErrorFlag()
 		{
 			Banco.Cliente("11111111000111", "ERRO", erro: true);
 			var cliente = Banco.Cliente("22222222000122", "ERRO", erro: true);
@@ -167,7 +167,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job9_StatisticsNewestFirstWithTheLogCounts()
+		public void StatisticsNewestFirstWithTheLogCounts()
 		{
 			Banco.Cliente("11111111000111", "OK", "Downloading 40%");
 			Banco.Cliente("22222222000122", "ERRO", "Downloading falhou");
@@ -187,7 +187,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job10_DiskFiguresOfAFixedDrive()
+		public void DiskFiguresOfAFixedDrive()
 		{
 			var disco = new Treatments().GetSpaceHD(Path.GetPathRoot(Path.GetTempPath()));
 
@@ -197,7 +197,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job11_SavesAndListsNotificationsNewestFirst()
+		public void SavesAndListsNotificationsNewestFirst()
 		{
 			var controller = Banco.Api(new NotificacaoController());
 
@@ -224,7 +224,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job12_SettingsStoreEncryptedPasswordsAndReadThemBackDecrypted()
+		public void SettingsStoreEncryptedPasswordsAndReadThemBackDecrypted()
 		{
 			var controller = Banco.Api(new ParametroController());
 
@@ -247,7 +247,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job12_AMissingRequiredFieldIsNamed()
+		public void AMissingRequiredFieldIsNamed()
 		{
 			var semBanco = Parametros("/tmp/a");
 			semBanco.BancoDados = null;
@@ -259,7 +259,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job13_RestorationStatusMaskedAndOrderedByDate()
+		public void RestorationStatusMaskedAndOrderedByDate()
 		{
 			Banco.Cliente("01222333000144", "OK", "Downloading 40%", dia: 3);
 			Banco.Cliente("11444777000161", "ERRO", erro: true, dia: 2);
@@ -272,7 +272,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job13_TheFiveTipoFilters()
+		public void TheFiveTipoFilters()
 		{
 			Banco.Cliente("11111111000111", "OK");
 			Banco.Cliente("22222222000122", "ERRO");
@@ -291,7 +291,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job14_ABackupRequestIsStoredAndReadByCnpj()
+		public void ABackupRequestIsStoredAndReadByCnpj()
 		{
 			Banco.Cliente("01222333000144", "OK");
 			var controller = Banco.Api(new RestauracaoController());
@@ -327,7 +327,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job15_APieceIsWrittenUnderTheRestoreFolderAndKeptWhenSentAgain()
+		public void APieceIsWrittenUnderTheRestoreFolderAndKeptWhenSentAgain()
 		{
 			var pasta = PastaDeTeste();
 			var chuncks = Path.Combine(pasta, "01222333000144", "chuncks");
@@ -352,7 +352,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job15_ATxtPieceClearsTheEarlierOnes()
+		public void ATxtPieceClearsTheEarlierOnes()
 		{
 			var pasta = PastaDeTeste();
 			Enviar("01222333000144", "parte.001", "primeira");
@@ -364,7 +364,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job15_APathOutsideTheFolderIsRefused()
+		public void APathOutsideTheFolderIsRefused()
 		{
 			var pasta = PastaDeTeste();
 
@@ -377,7 +377,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job16_ListsDownloadRequestsAndDeletingOneClearsThePendingRequest()
+		public void ListsDownloadRequestsAndDeletingOneClearsThePendingRequest()
 		{
 			var cliente = Banco.Cliente("01222333000144", "OK");
 			var restauracao = Banco.Api(new RestauracaoController());

@@ -19,7 +19,7 @@ namespace BackEnd.Tests
 	public class DatabaseTests
 	{
 		[Fact]
-		public void Job17_EmptyDatabaseGetsTheMigrationsAndTheSeedOnce()
+		public void EmptyDatabaseGetsTheMigrationsAndTheSeedOnce()
 		{
 			using (var db = new DatabaseContext())
 			{
@@ -56,7 +56,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public async Task Job1_TokenGrantChecksTheCredentialsAndAddsTheProfile()
+		public async Task TokenGrantChecksTheCredentialsAndAddsTheProfile()
 		{
 			Banco.Limpar();
 			new UsuarioManager().SalvarUsuario(new UsuarioVM { Nome = "Ana", Usuario = "ana", Senha = "s", Email = "ana@exemplo.com", Perfil = "Suporte" });

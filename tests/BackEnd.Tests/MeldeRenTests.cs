@@ -32,7 +32,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job19_EnumDescriptions()
+		public void EnumDescriptions()
 		{
 			var perfis = EnumExtensions.ValuesToDictionary(typeof(U002_Perfil_Usuario_ENUM));
 
@@ -45,7 +45,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job20_MappingMetadataOfThePocos()
+		public void MappingMetadataOfThePocos()
 		{
 			var clienteId = typeof(L001_Log_Restauracao).GetProperty("C001_Cliente_ID");
 			Assert.Equal("C001_ClienteID", clienteId.ColumnName());
@@ -76,7 +76,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job18_DeserializerReadsAnImportFile()
+		public void DeserializerReadsAnImportFile()
 		{
 			var arquivo = Path.GetTempFileName();
 			File.WriteAllText(arquivo, "{\"Table\":\"L003_Log_Tabela\",\"Version\":\"3\",\"Publish\":\"\\/Date(1514764800000)\\/\"," +
@@ -98,7 +98,7 @@ namespace BackEnd.Tests
 		}
 
 		[Fact]
-		public void Job18_CopyToDataTableBuildsColumnsKeyAndRows()
+		public void CopyToDataTableBuildsColumnsKeyAndRows()
 		{
 			var copia = new SqlBulkCopy("Server=127.0.0.1");
 			var linhas = new List<Linha> { new Linha { Observacao = "x", Id = 1, Quantidade = 5 }, new Linha { Id = 2 } };
