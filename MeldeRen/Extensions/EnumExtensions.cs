@@ -39,9 +39,9 @@ namespace MeldeRen.Extensions
             if (memberInfo.Length <= 0)
                 return enumerationValue.ToString();
 
-            var attrs = memberInfo[0].GetCustomAttributes(typeof(System.ComponentModel.DescriptionAttribute), false);
+            var attrs = memberInfo[0].GetCustomAttributes(typeof(DescriptionAttribute), false);
 
-            var displayName = memberInfo[0].GetCustomAttributes(typeof(System.ComponentModel.DataAnnotations.DisplayAttribute), false);
+            var displayName = memberInfo[0].GetCustomAttributes(typeof(DisplayAttribute), false);
             if (attrs.Length > 0)
                 return ((DescriptionAttribute)attrs[0]).Description;
 

@@ -4,11 +4,13 @@
  * ModelPropertyAttribute. IsAutoIncrement builds on the key and DatabaseGenerated helpers, so its
  * answer depends on how those attributes are set.
  */
+using System;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.Entity;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.Serialization;
 using MeldeRen.Attributes;
 
 namespace MeldeRen.Extensions
@@ -17,7 +19,7 @@ namespace MeldeRen.Extensions
     {
         public static string ColumnName(this PropertyInfo columnobject)
         {
-            var columnAttribute = System.Reflection.CustomAttributeExtensions.GetCustomAttributes<System.ComponentModel.DataAnnotations.Schema.ColumnAttribute>(columnobject).FirstOrDefault();
+            var columnAttribute = columnobject.GetCustomAttributes<ColumnAttribute>().FirstOrDefault();
             // Without a ColumnAttribute, the property name is the column name; [Column("Codigo")]
             // on Id gives Codigo. A bare [Column] has a null Name, so null is returned.
             if (columnAttribute == null) return columnobject.Name;
@@ -26,7 +28,7 @@ namespace MeldeRen.Extensions
 
         public static bool IsDbColumn(this PropertyInfo columnobject)
         {
-            return System.Reflection.CustomAttributeExtensions.GetCustomAttributes<System.Runtime.Serialization.DataMemberAttribute>(columnobject).Any();
+            return columnobject.GetCustomAttributes<DataMemberAttribute>().Any();
         }
         public static bool IsKey(this PropertyInfo columnobject)
         {
@@ -34,7 +36,7 @@ namespace MeldeRen.Extensions
         }
         public static bool IsDbColumnPK(this PropertyInfo columnobject)
         {
-            return System.Attribute.GetCustomAttribute(columnobject, typeof(System.ComponentModel.DataAnnotations.KeyAttribute)) is System.ComponentModel.DataAnnotations.KeyAttribute;
+            return Attribute.GetCustomAttribute(columnobject, typeof(KeyAttribute)) is KeyAttribute;
         }
         public static bool IsAutoIncrement(this PropertyInfo columnobject)
         {
@@ -63,20 +65,20 @@ namespace MeldeRen.Extensions
 
         public static DatabaseGeneratedAttribute GetDatabaseGeneratedAttribute(this PropertyInfo columnobject)
         {
-            return System.Attribute.GetCustomAttribute(columnobject, typeof(System.ComponentModel.DataAnnotations.Schema.DatabaseGeneratedAttribute)) as System.ComponentModel.DataAnnotations.Schema.DatabaseGeneratedAttribute;
+            return Attribute.GetCustomAttribute(columnobject, typeof(DatabaseGeneratedAttribute)) as DatabaseGeneratedAttribute;
         }
         public static bool IsDbColmunIdentity(this PropertyInfo columnobject)
         {
             // True whenever a DatabaseGeneratedAttribute is present, even one whose option is
             // None.
-            return System.Attribute.GetCustomAttribute(columnobject, typeof(System.ComponentModel.DataAnnotations.Schema.DatabaseGeneratedAttribute)) is System.ComponentModel.DataAnnotations.Schema.DatabaseGeneratedAttribute;
+            return Attribute.GetCustomAttribute(columnobject, typeof(DatabaseGeneratedAttribute)) is DatabaseGeneratedAttribute;
         }
 
 
         public static ModelPropertyAttribute GetModelProperty(this PropertyInfo columnobject)
         {
             // Returns null when the property has no ModelPropertyAttribute.
-            return (ModelPropertyAttribute)columnobject.GetCustomAttribute(typeof(ModelPropertyAttribute));
+            return columnobject.GetCustomAttribute<ModelPropertyAttribute>();
         }
     }
 }
