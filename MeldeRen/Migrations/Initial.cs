@@ -1,6 +1,3 @@
-using System;
-using System.Data.Entity.Migrations;
-    
 namespace MeldeRen.Migrations
 {
     using System;
