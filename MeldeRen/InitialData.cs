@@ -8,6 +8,7 @@ using System.Linq;
 using TechShop.Framework.Infra.Extensions;
 using TechShop.Framework.Security;
 using MeldeRen.POCO;
+using MeldeRen.POCO.Enum;
 
 #endregion
 
@@ -27,22 +28,22 @@ namespace MeldeRen
                 {
                     new U002_Perfil_Usuario
                     {
-                        U002_ID = 1,
+                        U002_ID = (int)U002_Perfil_Usuario_ENUM.Administrador,
                         U002_Nome = "Administrador"
                     },
                     new U002_Perfil_Usuario
                     {
-                        U002_ID = 2,
+                        U002_ID = (int)U002_Perfil_Usuario_ENUM.Gerente,
                         U002_Nome = "Gerente"
                     },
                     new U002_Perfil_Usuario
                     {
-                        U002_ID = 3,
+                        U002_ID = (int)U002_Perfil_Usuario_ENUM.Supervisor,
                         U002_Nome = "Supervisor"
                     },
                     new U002_Perfil_Usuario
                     {
-                        U002_ID = 4,
+                        U002_ID = (int)U002_Perfil_Usuario_ENUM.Suporte,
                         U002_Nome = "Suporte"
                     }
                 };
@@ -79,11 +80,11 @@ namespace MeldeRen
             {
                 var S004 = new List<S004_Tipo_Notificacao>
                 {
-                    new S004_Tipo_Notificacao {S004_ID = 1, S004_Tipo = "info", S004_Icone = "fa fa-graduation-cap"},
+                    new S004_Tipo_Notificacao {S004_ID = (int)S004_Tipo_Notificacao_ENUM.Dica, S004_Tipo = "info", S004_Icone = "fa fa-graduation-cap"},
                     new S004_Tipo_Notificacao
-                        {S004_ID = 2, S004_Tipo = "warning", S004_Icone = "fa fa-exclamation-triangle"},
-                    new S004_Tipo_Notificacao {S004_ID = 3, S004_Tipo = "danger", S004_Icone = "fa fa-bomb"},
-                    new S004_Tipo_Notificacao {S004_ID = 4, S004_Tipo = "success", S004_Icone = "fa fa-save"}
+                        {S004_ID = (int)S004_Tipo_Notificacao_ENUM.Alerta, S004_Tipo = "warning", S004_Icone = "fa fa-exclamation-triangle"},
+                    new S004_Tipo_Notificacao {S004_ID = (int)S004_Tipo_Notificacao_ENUM.Erro, S004_Tipo = "danger", S004_Icone = "fa fa-bomb"},
+                    new S004_Tipo_Notificacao {S004_ID = (int)S004_Tipo_Notificacao_ENUM.Novidade, S004_Tipo = "success", S004_Icone = "fa fa-save"}
                 };
 
                 foreach (var s004 in S004)
@@ -125,7 +126,7 @@ namespace MeldeRen
                     U001_Email = "admin@company.example",
                     U001_Data_Cadastro = DateTime.Now,
                     U001_Desativado = false,
-                    U002_Perfil_ID = 1
+                    U002_Perfil_ID = (int)U002_Perfil_Usuario_ENUM.Administrador
                 };
                 var param =
                     context.U001_Usuarios.FirstOrDefault(u => u.U001_Usuario == insert.U001_Usuario && u.U001_Email == insert.U001_Email);
